@@ -130,3 +130,13 @@ public class LinkedCountsDto
     /// <summary>Per-id reference count.</summary>
     public Dictionary<string, int> Counts { get; set; } = [];
 }
+
+/// <summary>One entry of the file tree: a root, a folder or a file.</summary>
+public class FileEntryDto
+{
+}
+
+/// <summary>The write capabilities the server reports.</summary>
+public class FilesCapabilitiesDto
+{
+}

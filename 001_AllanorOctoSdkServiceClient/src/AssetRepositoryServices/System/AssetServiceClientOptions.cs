@@ -1,6 +1,4 @@
-using Allanor.Common.Communication.Solid;
-
-namespace Allanor.Octo.Sdk.ServiceClient.AssetRepositoryServices.System
+namespace Allanor.Octo.Sdk.ServiceClient.AssetRepositoryServices
 {
     /// <summary>
     /// Extends the shared service options. FileTransferTimeout is a limit separate from

@@ -49,10 +49,10 @@ public sealed class CkOperation
     public string StateName { get; }
 
     /// <summary>
-    /// Only Completed and Faulted count as final. Any other state value is treated as still in
+    /// Only Succeeded and Failed count as final. Any other state value is treated as still in
     /// progress.
     /// </summary>
-    public bool IsFinal => State is CkOperationState.Completed or CkOperationState.Faulted;
+    public bool IsFinal => State is CkOperationState.Succeeded or CkOperationState.Failed;
 
     public CkOperationProgress? Progress { get; }
 

@@ -1,0 +1,9 @@
+namespace GraphQlDtos.DataTransferObjects.System.v2
+{
+    /// <summary>
+    /// An attribute search filter.
+    /// </summary>
+    public class RtAttributeSearchFilterRecordDto
+    {
+    }
+}

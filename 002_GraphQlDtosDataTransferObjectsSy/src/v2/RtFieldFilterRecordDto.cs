@@ -1,0 +1,9 @@
+namespace GraphQlDtos.DataTransferObjects.System.v2
+{
+    /// <summary>
+    /// A filter rule on one field.
+    /// </summary>
+    public class RtFieldFilterRecordDto
+    {
+    }
+}

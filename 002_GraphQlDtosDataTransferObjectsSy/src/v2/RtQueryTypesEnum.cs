@@ -1,0 +1,9 @@
+namespace GraphQlDtos.DataTransferObjects.System.v2
+{
+    /// <summary>
+    /// Query types
+    /// </summary>
+    public enum RtQueryTypesEnum
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GraphQlDtos.DataTransferObjects.System.v2
+{
+    /// <summary>
+    /// A text search filter.
+    /// </summary>
+    public class RtTextSearchFilterRecordDto
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Allanor.Octo.Communication.Contracts.DataTransferObjects;
+
+/// <summary>
+/// Lifecycle of the communication services.
+/// </summary>
+public class CommunicationLifecycleDto
+{
+}

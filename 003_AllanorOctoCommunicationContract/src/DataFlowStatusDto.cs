@@ -1,0 +1,8 @@
+namespace Allanor.Octo.Communication.Contracts.DataTransferObjects;
+
+/// <summary>
+/// Status of a data flow.
+/// </summary>
+public class DataFlowStatusDto
+{
+}

@@ -1,0 +1,8 @@
+namespace Allanor.Octo.Communication.Contracts.DataTransferObjects;
+
+/// <summary>
+/// Deployment state of a pipeline.
+/// </summary>
+public class DeploymentResultDto
+{
+}

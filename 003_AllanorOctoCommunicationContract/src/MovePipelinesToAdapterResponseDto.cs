@@ -1,0 +1,8 @@
+namespace Allanor.Octo.Communication.Contracts.DataTransferObjects;
+
+/// <summary>
+/// Response of moving pipelines to another adapter.
+/// </summary>
+public class MovePipelinesToAdapterResponseDto
+{
+}

@@ -1,0 +1,8 @@
+namespace Allanor.Octo.Communication.Contracts.DataTransferObjects;
+
+/// <summary>
+/// Result of switching pipeline debugging.
+/// </summary>
+public class SetPipelineDebugResultDto
+{
+}
