@@ -39,8 +39,8 @@ public class TenantClient : ITenantClient
     public async Task<QlItemsContainer<TDto>> SendQueryAsync<TDto>(GraphQLRequest query)
         where TDto : class
     {
-        using var data = await SendAsync(query);
-        return data.RootElement.TryGetProperty("data", out var root) && FindItemsContainer(root) is { } container
+        using var response = await SendAsync(query);
+        return response.RootElement.TryGetProperty("data", out var data) && FindItemsContainer(data) is { } container
             ? container.Deserialize<QlItemsContainer<TDto>>(JsonOptions)!
             : new QlItemsContainer<TDto>();
     }
@@ -48,8 +48,8 @@ public class TenantClient : ITenantClient
     /// <summary>Returns the value of the mutation field; the first item when it is a list.</summary>
     public async Task<TDto> SendMutationAsync<TDto>(GraphQLRequest query)
     {
-        using var data = await SendAsync(query);
-        var value = MutationValue(data.RootElement);
+        using var response = await SendAsync(query);
+        var value = MutationValue(response.RootElement);
         if (value.ValueKind == JsonValueKind.Array)
         {
             value = value.EnumerateArray().FirstOrDefault();
@@ -61,8 +61,8 @@ public class TenantClient : ITenantClient
     /// <summary>Returns the value of the mutation field as a list; a single item becomes a list of one.</summary>
     public async Task<IEnumerable<TDto>> SendMutationsAsync<TDto>(GraphQLRequest query)
     {
-        using var data = await SendAsync(query);
-        var value = MutationValue(data.RootElement);
+        using var response = await SendAsync(query);
+        var value = MutationValue(response.RootElement);
         return value.ValueKind switch
         {
             JsonValueKind.Array => value.Deserialize<List<TDto>>(JsonOptions)!,
@@ -72,7 +72,7 @@ public class TenantClient : ITenantClient
     }
 
     /// <summary>
-    /// Posts the request and returns the <c>data</c> of the response. A token issued for another tenant is not sent.
+    /// Posts the request as JSON and returns the parsed response. A token issued for another tenant is not sent.
     /// </summary>
     /// <exception cref="TenantTokenMismatchException">The access token was issued for another tenant.</exception>
     /// <exception cref="ServiceClientResultException">The service answered with an unsuccessful HTTP status.</exception>
@@ -82,7 +82,7 @@ public class TenantClient : ITenantClient
         ArgumentNullException.ThrowIfNull(query);
         using var request = new HttpRequestMessage(HttpMethod.Post, ServiceUri)
         {
-            Content = JsonContent.Create(new { query = query.Query, variables = query.Variables, operationName = query.OperationName }, options: JsonOptions)
+            Content = JsonContent.Create(query, options: JsonOptions)
         };
         var token = AccessToken.AccessToken;
         if (!string.IsNullOrEmpty(token))
@@ -95,13 +95,13 @@ public class TenantClient : ITenantClient
             request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
         }
 
-        using var response = await HttpClient.SendAsync(request);
-        var body = await response.Content.ReadAsStringAsync();
-        if (!response.IsSuccessStatusCode)
+        using var answer = await HttpClient.SendAsync(request);
+        var body = await answer.Content.ReadAsStringAsync();
+        if (!answer.IsSuccessStatusCode)
         {
             throw new ServiceClientResultException(
-                $"The GraphQL request to {ServiceUri} failed with {(int)response.StatusCode} {response.StatusCode}.",
-                response.StatusCode, null) { ResponseContent = body };
+                $"The GraphQL request to {ServiceUri} failed with {(int)answer.StatusCode} {answer.StatusCode}.",
+                answer.StatusCode, null) { ResponseContent = body };
         }
 
         var document = JsonDocument.Parse(body);
