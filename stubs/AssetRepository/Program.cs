@@ -33,11 +33,13 @@ app.MapPost("/tenants/{tenantId}/GraphQL", async (string tenantId, HttpRequest r
         return Error($"The operation id '{operationId}' is not a UUID.", "OPERATION_QUERY_REFUSED");
     }
 
+    var methodId = Text("methodId");
+    var state = Text("state");
     var since = Text("since") is { } sinceText ? DateTimeOffset.Parse(sinceText) : (DateTimeOffset?)null;
     var matching = (tenant["operations"] as JsonArray ?? [])
         .Where(o => operationId is null || (string?)o!["operationId"] == operationId)
-        .Where(o => Text("methodId") is not { } methodId || (string?)o!["methodId"] == methodId)
-        .Where(o => Text("state") is not { } state || (string?)o!["state"] == state)
+        .Where(o => methodId is null || (string?)o!["methodId"] == methodId)
+        .Where(o => state is null || (string?)o!["state"] == state)
         .Where(o => since is null || o!["acceptedAtUtc"] is { } accepted && DateTimeOffset.Parse((string)accepted!) >= since)
         .ToList();
     var skip = Math.Max(0, variables["skip"]?.GetValue<int>() ?? 0);
