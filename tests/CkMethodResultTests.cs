@@ -51,6 +51,19 @@ public class CkMethodResultTests
         Assert.Throws<ArgumentException>(() => new CkOperationHandle(" "));
     }
 
+    private sealed class ImportCallResponse : CkMethodAsyncCallResponse;
+
+    [Fact]
+    public void ReadsTheHandleOfAnAsyncCallFromItsWireKeys()
+    {
+        var response = JsonSerializer.Deserialize<ImportCallResponse>(
+            """{"operation":{"operation":"op-1","acceptedat":"2026-12-13T10:00:00Z","retryafterseconds":5,"expiresat":"2026-12-14T10:00:00Z"}}""",
+            CkOperationResultJson.DefaultOptions)!;
+
+        Assert.Equal(("op-1", new DateTime(2026, 12, 13, 10, 0, 0, DateTimeKind.Utc), 5, new DateTime(2026, 12, 14, 10, 0, 0, DateTimeKind.Utc)),
+            (response.Operation.OperationId, response.Operation.AcceptedAtUtc, response.Operation.RetryAfterSeconds, response.Operation.ExpiresAtUtc));
+    }
+
     private static CkOperation Operation(string resultJson) =>
         new("op-1", "m", "inv", CkOperationState.Succeeded, "SUCCEEDED", null,
             JsonDocument.Parse(resultJson).RootElement, null, null, null, null, null);

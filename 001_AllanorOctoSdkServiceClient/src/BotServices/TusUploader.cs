@@ -60,7 +60,8 @@ internal static class TusUploader
         if (maxRetries < 1) throw new ArgumentOutOfRangeException(nameof(maxRetries), "Must be at least 1.");
 
         var length = new FileInfo(filePath).Length;
-        var partSize = partSizeBytes > 0 ? partSizeBytes : length;
+        // At least one byte, so an empty file gives no zero divisor below and goes as one empty part.
+        var partSize = partSizeBytes > 0 ? partSizeBytes : Math.Max(1L, length);
         // Ceiling division: a 10 MiB file with 4 MiB parts gives (10 + 4 - 1) / 4 = 3 parts, the
         // last one 2 MiB.
         var partCount = Math.Max(1L, (length + partSize - 1) / partSize);
@@ -114,6 +115,8 @@ internal static class TusUploader
                     // The server may confirm less than the whole part, so the next part starts at
                     // the confirmed offset and not at offset + size.
                     offset = newOffset;
+                    // Bytes left after the last counted part get a part of their own.
+                    if (partNumber == partCount && offset < length) partCount++;
                     // A progress without the confirmation of the server is never reported.
                     progressCallback?.Invoke(Fraction(offset, length));
                     break;
@@ -222,12 +225,13 @@ internal static class TusUploader
                 throw PartFailure.FromStatus(response.StatusCode);
 
             var resultOffset = ReadOffsetHeader(response);
-            // A confirmation that does not move the offset up, or moves it beyond the part, cannot be true.
-            if (resultOffset is not { } newOffset || newOffset <= offset || newOffset > offset + size)
+            // A confirmation that moves the offset back, or beyond the part, cannot be true. An
+            // unchanged offset is right for an empty part; the caller judges the others.
+            if (resultOffset is not { } newOffset || newOffset < offset || newOffset > offset + size)
                 throw new TusUploadException(
                     $"Upload of part {partNumber} of {partCount} (offset {offset}) was answered with {(int)response.StatusCode} but without a usable Upload-Offset.",
                     response.StatusCode, partNumber, partCount, offset, partSizeBytes);
-            // Guaranteed here to be above offset and at most offset + size.
+            // Guaranteed here to be at least offset and at most offset + size.
             return newOffset;
         }
         catch (Exception ex) when (ex is HttpRequestException or IOException

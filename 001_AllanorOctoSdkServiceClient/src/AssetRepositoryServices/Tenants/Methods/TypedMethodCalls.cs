@@ -147,15 +147,19 @@ public abstract class CkMethodAsyncCallResponse : CkMethodCallResponse
 /// <summary>
 /// The async invocation's state record as inline return handle (OPENMES-7389): canonical names OPERATION, ACCEPTEDAT,
 /// RETRYAFTERSECONDS and EXPIRESAT — the snake_case policy lowercases whole runs without separators, so the wire keys
-/// map by plain lowercase match.
+/// are their plain lowercase forms, named on each property.
 /// </summary>
 public sealed class CkOperationHandleResponse
 {
+    [JsonPropertyName("operation")]
     public string OperationId { get; set; } = null!;
 
+    [JsonPropertyName("acceptedat")]
     public DateTime? AcceptedAtUtc { get; set; }
 
+    [JsonPropertyName("retryafterseconds")]
     public int? RetryAfterSeconds { get; set; }
 
+    [JsonPropertyName("expiresat")]
     public DateTime? ExpiresAtUtc { get; set; }
 }
