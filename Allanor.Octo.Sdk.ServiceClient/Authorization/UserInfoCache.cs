@@ -33,5 +33,5 @@ public class UserInfoCache : IUserInfoCache
         return userInfo;
     }
 
-    private static readonly TimeSpan CacheDuration = TimeSpan.FromMinutes(5);
+    private static readonly TimeSpan CacheDuration = TimeSpan.FromMinutes(CacheDurationMinutes);
 }

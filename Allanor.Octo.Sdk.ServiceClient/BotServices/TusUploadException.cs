@@ -21,7 +21,7 @@ public sealed class TusUploadException(
     long offset,
     long partSizeBytes,
     Exception? inner = null)
-    : ServiceClientException(message, inner!)
+    : ServiceClientException(message, inner)
 {
 
     /// <summary>

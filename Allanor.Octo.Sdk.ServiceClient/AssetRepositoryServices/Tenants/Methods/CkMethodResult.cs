@@ -52,11 +52,10 @@ public sealed class CkMethodResult<TValue> : CkMethodResult
     public TValue? Value { get; }
 
     /// <summary>
-    /// Hides the base factory so a typed success always goes through this overload. A null value is
-    /// still a success.
+    /// A null value is still a success.
     /// </summary>
-    public static new CkMethodResult<TValue> Success(string? invocationId, TValue value) =>
+    public static CkMethodResult<TValue> Success(string? invocationId, TValue value) =>
         new(invocationId, value, null);
 
-    public static CkMethodResult<TValue> Failure(CkMethodError error) => new(null, default, error ?? throw new ArgumentNullException(nameof(error)));
+    public static new CkMethodResult<TValue> Failure(CkMethodError error) => new(null, default, error ?? throw new ArgumentNullException(nameof(error)));
 }

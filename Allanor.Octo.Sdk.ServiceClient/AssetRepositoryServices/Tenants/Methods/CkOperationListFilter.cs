@@ -4,7 +4,7 @@ using System.Text.Json.Serialization;
 namespace Allanor.Octo.Sdk.ServiceClient.AssetRepositoryServices.Tenants.Methods;
 
 /// <summary>
-/// Filter for <see cref="IMethodService.ListOperationsAsync"/> — OPENMES-7389 server-side paging/filtering. A null member
+/// Filter for <see cref="CkOperationsClient.ListOperationsAsync"/> — OPENMES-7389 server-side paging/filtering. A null member
 /// leaves that dimension unfiltered; <see cref="AllOwners"/> only takes effect for callers carrying
 /// <c>EntryRepository.Full</c> (request-scoped escalation — the kernel normalizes non-qualified callers back to their own
 /// owner id, so the flag is never a wire parameter).
